@@ -9,9 +9,11 @@ namespace CustomerOnlineV2.Api.API.TPApi
     public class TPApiService : ITPApiService
     {
         private readonly ILogger<TPApiService> _logger;
-        public TPApiService(ILogger<TPApiService> logger)
+        private readonly string _baseUrl;
+        public TPApiService(ILogger<TPApiService> logger, IConfiguration configuration)
         {
             _logger = logger;
+            _baseUrl = configuration["TPApi:BaseUrl"];
         }
         public async Task<ExrateResponse> GetExRate(ExrateCalculateRequestModel _request)
         {
@@ -24,7 +26,7 @@ namespace CustomerOnlineV2.Api.API.TPApi
 
                     var content = new StringContent(JsonConvert.SerializeObject(_request), System.Text.Encoding.UTF8, "application/json");
                     _logger.LogDebug("TPAPISERVICE | GETEXRATE | CALLING TPAPI | " + JsonConvert.SerializeObject(_request));
-                    var response = await client.PostAsync("http://203.0.113.10:1083/api/v1/TP/ExRate", content);
+                    var response = await client.PostAsync(_baseUrl + "/api/v1/TP/ExRate", content);
 
 
 
@@ -69,7 +71,7 @@ namespace CustomerOnlineV2.Api.API.TPApi
 
                     var content = new StringContent(JsonConvert.SerializeObject(_request), System.Text.Encoding.UTF8, "application/json");
                     _logger.LogDebug("TPAPISERVICE | SENDMONEY | CALLING TPAPI | " + JsonConvert.SerializeObject(_request));
-                    var response = await client.PostAsync("http://203.0.113.10:1083/api/v1/TP/mobileSendTxn", content);
+                    var response = await client.PostAsync(_baseUrl + "/api/v1/TP/mobileSendTxn", content);
 
 
 
@@ -117,7 +119,7 @@ namespace CustomerOnlineV2.Api.API.TPApi
 
                     var content = new StringContent(JsonConvert.SerializeObject(_request), System.Text.Encoding.UTF8, "application/json");
                     _logger.LogDebug("TPAPISERVICE | GETADDRESSLIST | CALLING TPAPI | " + JsonConvert.SerializeObject(_request));
-                    var response = await client.PostAsync("http://203.0.113.10:1083/api/v1/TP/addressList", content);
+                    var response = await client.PostAsync(_baseUrl + "/api/v1/TP/addressList", content);
 
 
 
