@@ -1,4 +1,5 @@
 // Stand-in for the TP API server, the partner's remittance server that can't be had here: it answers the three paths that TPApiService posts to.
+using System.Globalization;
 using System.Text.Json.Nodes;
 
 var rates = new Dictionary<string, decimal>
@@ -33,7 +34,7 @@ app.MapPost("/api/v1/TP/mobileSendTxn", (JsonObject request) =>
     {
         transactions.Add(request);
         var id = transactions.Count;
-        return Answer("0", "Transaction accepted", id.ToString(), extra: $"TP{id:D8}", extra2: exRate.ToString(), extra3: receivingAmount.ToString());
+        return Answer("0", "Transaction accepted", id.ToString(), extra: $"TP{id:D8}", extra2: exRate.ToString(CultureInfo.InvariantCulture), extra3: receivingAmount.ToString(CultureInfo.InvariantCulture));
     }
 });
 
