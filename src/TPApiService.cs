@@ -30,7 +30,7 @@ namespace CustomerOnlineV2.Api.API.TPApi
 
 
 
-                    _logger.LogDebug($"TPAPISERVICE | GETEXRATE | API RESPONSE | RESPONSE CODE: {response.StatusCode}| RESPONSE: {JsonConvert.SerializeObject(response.Content.ReadAsStringAsync())}");
+                    _logger.LogDebug($"TPAPISERVICE | GETEXRATE | API RESPONSE | RESPONSE CODE: {response.StatusCode}| RESPONSE: {await response.Content.ReadAsStringAsync()}");
                     if (response.IsSuccessStatusCode)
                     {
                         var responseContent = await response.Content.ReadAsStringAsync();
@@ -75,7 +75,7 @@ namespace CustomerOnlineV2.Api.API.TPApi
 
 
 
-                    _logger.LogDebug($"TPAPISERVICE | SENDMONEY | API RESPONSE | RESPONSE CODE: {response.StatusCode}| RESPONSE: {JsonConvert.SerializeObject(response.Content.ReadAsStringAsync())}");
+                    _logger.LogDebug($"TPAPISERVICE | SENDMONEY | API RESPONSE | RESPONSE CODE: {response.StatusCode}| RESPONSE: {await response.Content.ReadAsStringAsync()}");
                     if (response.IsSuccessStatusCode)
                     {
                         var responseContent = await response.Content.ReadAsStringAsync();
@@ -123,7 +123,7 @@ namespace CustomerOnlineV2.Api.API.TPApi
 
 
 
-                    _logger.LogDebug($"TPAPISERVICE | GETADDRESSLIST | API RESPONSE | RESPONSE CODE: {response.StatusCode} | RESPONSE: {JsonConvert.SerializeObject(response.Content.ReadAsStringAsync())}");
+                    _logger.LogDebug($"TPAPISERVICE | GETADDRESSLIST | API RESPONSE | RESPONSE CODE: {response.StatusCode} | RESPONSE: {await response.Content.ReadAsStringAsync()}");
                     if (response.IsSuccessStatusCode)
                     {
                         var responseContent = await response.Content.ReadAsStringAsync();
@@ -145,6 +145,12 @@ namespace CustomerOnlineV2.Api.API.TPApi
                             _logger.LogError("ADDRESSlISTRESPONSE | GETADDRESSLIST | ERROR | " + JsonConvert.SerializeObject(_response));
                         }
                     }                    
+                    else
+                    {
+                        _response.ResponseCode = 1;
+                        _response.Msg = "Error occured while calling getting address list from TPAPI: ";
+                        _logger.LogError("ADDRESSlISTRESPONSE | GETADDRESSLIST | ERROR | " + JsonConvert.SerializeObject(_response));
+                    }
                 }
                 catch (Exception ex)
                 {

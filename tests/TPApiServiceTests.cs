@@ -99,9 +99,11 @@ namespace CustomerOnlineV2.Tests
 
             var exRate = await service.GetExRate(new ExrateCalculateRequestModel { SendingCurrency = "KRW", ReceivingCurrency = "NPR", SendingAmount = 100000 });
             var sendMoney = await service.SendMoney(Transfer());
+            var addressList = await service.GetAddressList(new AddressRequest { Keyword = "kath" });
 
             Assert.Equal(1, exRate.ResponseCode);
             Assert.Equal(1, sendMoney.ResponseCode);
+            Assert.Equal(1, addressList.ResponseCode);
         }
     }
 }
